@@ -906,7 +906,7 @@ namespace Scrolly
 		
 			w_MySqlConnection.Close();
 
-			statusBar.Text = "Alle Musik-Wünsche wurden demarkiert.";
+			statusBar.Text = "Der Musik-Wunsch wurde eingetragen.";
 		}
 
 		private void groupBox1_Enter(object sender, System.EventArgs e)
