@@ -35,6 +35,7 @@ namespace Scrolly
 			SetStyle(ControlStyles.AllPaintingInWmPaint, true);
 
 			InitializeComponent();
+			cScrollCtrl_SizeChanged(this, EventArgs.Empty);
 
 			BackgndColor = Color.White;
 			TextColor = Color.Blue;	
@@ -57,6 +58,9 @@ namespace Scrolly
 				{
 					components.Dispose();
 				}				
+				m_oBackgndBrush.Dispose();
+				m_oTextBrush.Dispose();
+				m_oFont.Dispose();
 			}
 			base.Dispose(disposing);
 		}
@@ -101,7 +105,9 @@ namespace Scrolly
 			set
 			{
 				m_BackgndColor = value;
-				// A new brush is made on every colour change and the old one is not disposed.
+				// A new brush is made on every colour change; the old one is disposed.
+				if (m_oBackgndBrush != null)
+					m_oBackgndBrush.Dispose();
 				m_oBackgndBrush = new SolidBrush(m_BackgndColor);
 			}
 		}
@@ -117,6 +123,8 @@ namespace Scrolly
 			set
 			{
 				m_TextColor = value;
+				if (m_oTextBrush != null)
+					m_oTextBrush.Dispose();
 				m_oTextBrush = new SolidBrush(m_TextColor);
 			}
 		}
@@ -200,8 +208,10 @@ namespace Scrolly
 		/// ------------------------------------------------------
 		private void cScrollCtrl_SizeChanged(object sender, System.EventArgs e)
 		{
-			// The font is only created here, so painting needs a size change first. Very small
-			// heights fall back to 10 points rather than a near-zero size.
+			// The constructor calls this once too, so a line that is never resized has a font. Very
+			// small heights fall back to 10 points rather than a near-zero size.
+			if (m_oFont != null)
+				m_oFont.Dispose();
 			if (Height < 2)
 			{
 				m_oFont = new Font("Arial", 10, FontStyle.Regular);

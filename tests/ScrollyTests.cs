@@ -314,6 +314,13 @@ namespace Scrolly.Tests
 			Assert.Equal(-textWidth, Position.GetValue(jetzt));
 			Tick(jetzt);
 			Assert.Equal(jetzt.Width, Position.GetValue(jetzt));
+
+			// A line painted at its default size, never resized, still has a font to draw with.
+			cScrollCtrl alone = new cScrollCtrl();
+			alone.ScrollText = "Riffgewitter";
+			alone.DrawToBitmap(new Bitmap(alone.Width, alone.Height), alone.ClientRectangle);
+			Assert.True((int)Field(alone, "m_iTextWidth") > 0);
+			alone.Dispose();
 		}
 
 		static void Pump()
