@@ -627,6 +627,7 @@ namespace Scrolly
 				}
 				catch (System.Exception excep)
 				{
+					w_MySqlConnection.Close();
 					throw new System.Exception("search(): Lesen der Tabelle fehlgeschlagen", excep);
 				}
 
@@ -677,6 +678,7 @@ namespace Scrolly
 			}
 			catch (System.Exception excep)
 			{
+				w_MySqlConnection.Close();
 				throw new System.Exception("cMySqlConnection.ReadTable(): Lesen der Tabelle fehlgeschlagen", excep);
 			}
 
@@ -693,6 +695,7 @@ namespace Scrolly
 			}
 			catch (System.Exception excep)
 			{
+				w_MySqlConnection.Close();
 				throw new System.Exception("Insert fehlgeschlagen!", excep);
 			}
 		
@@ -725,6 +728,7 @@ namespace Scrolly
 			}
 			catch (System.Exception excep)
 			{
+				w_MySqlConnection.Close();
 				throw new System.Exception("cMySqlConnection.ReadTable(): Lesen der Tabelle fehlgeschlagen", excep);
 			}
 
@@ -824,6 +828,7 @@ namespace Scrolly
 			}
 			catch (System.Exception excep)
 			{
+				w_MySqlConnection.Close();
 				throw new System.Exception("Zurücksetzen der Gespielten Lieder fehlgeschlagen!", excep);
 			}
 		
@@ -856,6 +861,7 @@ namespace Scrolly
 			}
 			catch (System.Exception excep)
 			{
+				w_MySqlConnection.Close();
 				throw new System.Exception("Zurücksetzen der Gespielten Lieder fehlgeschlagen!", excep);
 			}
 		
@@ -901,6 +907,7 @@ namespace Scrolly
 			}
 			catch (System.Exception excep)
 			{
+				w_MySqlConnection.Close();
 				throw new System.Exception("Hinzufügen eines Musikwunsches fehlgeschlagen!", excep);
 			}
 		
