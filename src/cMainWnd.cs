@@ -191,7 +191,7 @@ namespace Scrolly
 			this.oBtnCommit.Name = "oBtnCommit";
 			this.oBtnCommit.TabIndex = 2;
 			this.oBtnCommit.Text = "&Anzeigen";
-			this.oBtnCommit.Click += new System.EventHandler(this.oBtnCommit_Click_1);
+			this.oBtnCommit.Click += new System.EventHandler(this.oBtnCommit_Click);
 			// 
 			// oTbText
 			// 
@@ -258,14 +258,14 @@ namespace Scrolly
 			// 
 			this.menuVollbild.Index = 0;
 			this.menuVollbild.Text = "&Vollbild";
-			this.menuVollbild.Click += new System.EventHandler(this.menuItem4_Click);
+			this.menuVollbild.Click += new System.EventHandler(this.menuVollbild_Click);
 			// 
 			// menuNormalBild
 			// 
 			this.menuNormalBild.Checked = true;
 			this.menuNormalBild.Index = 1;
 			this.menuNormalBild.Text = "&Normal";
-			this.menuNormalBild.Click += new System.EventHandler(this.menuItem5_Click);
+			this.menuNormalBild.Click += new System.EventHandler(this.menuNormalBild_Click);
 			// 
 			// menuItem4
 			// 
@@ -284,7 +284,7 @@ namespace Scrolly
 			// 
 			this.menuItem5.Index = 0;
 			this.menuItem5.Text = "Datum festlegen";
-			this.menuItem5.Click += new System.EventHandler(this.menuItem5_Click_1);
+			this.menuItem5.Click += new System.EventHandler(this.menuItem5_Click);
 			// 
 			// menuItem7
 			// 
@@ -488,7 +488,7 @@ namespace Scrolly
 
 
 
-		private void oBtnCommit_Click_1(object sender, System.EventArgs e)
+		private void oBtnCommit_Click(object sender, System.EventArgs e)
 		{
 			// The label text goes to the display before the selection is checked, so whatever the
 			// label holds is shown even with no row selected. Clearing the label afterwards means
@@ -508,7 +508,7 @@ namespace Scrolly
 		}
 
 
-		private void menuItem4_Click(object sender, System.EventArgs e)
+		private void menuVollbild_Click(object sender, System.EventArgs e)
 		{
 			// A window with no border, maximised, fills the whole screen for the audience display.
 			m_oScrollWnd.FormBorderStyle = FormBorderStyle.None;
@@ -517,7 +517,7 @@ namespace Scrolly
 			menuVollbild.Checked = true;
 		}
 
-		private void menuItem5_Click(object sender, System.EventArgs e)
+		private void menuNormalBild_Click(object sender, System.EventArgs e)
 		{
 			// Going back to normal restores the frame first and then a fixed window size of 394 ×
 			// 307.
@@ -735,7 +735,7 @@ namespace Scrolly
 			w_MySqlConnection.Close();
 		}
 
-		private void menuItem5_Click_1(object sender, System.EventArgs e)
+		private void menuItem5_Click(object sender, System.EventArgs e)
 		{
 			tbDatum.Visible = true;
 			btDatum.Visible = true;
