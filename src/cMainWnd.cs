@@ -17,7 +17,7 @@ namespace Scrolly
 		private System.Windows.Forms.Button oBtnCommit;
 		private System.Windows.Forms.MainMenu mainMenu1;
 		private System.Windows.Forms.MenuItem menuItem1;
-		private System.Windows.Forms.MenuItem menuItem2;
+		private System.Windows.Forms.MenuItem menuBeenden;
 		private System.Windows.Forms.MenuItem menuItem3;
 		private System.Windows.Forms.MenuItem menuVollbild;
 		private System.Windows.Forms.MenuItem menuNormalBild;
@@ -26,25 +26,25 @@ namespace Scrolly
 		private System.Windows.Forms.ColumnHeader columnHeader2;
 		private System.Windows.Forms.ColumnHeader columnHeader3;
 		private System.Windows.Forms.ColumnHeader columnHeader4;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button btSuchen;
 		private System.Windows.Forms.Label labelSeletecd;
 		private System.Windows.Forms.Panel panel2;
 		private System.Windows.Forms.MenuItem menuItem4;
-		private System.Windows.Forms.MenuItem menuItem5;
+		private System.Windows.Forms.MenuItem menuDatum;
 		private System.Windows.Forms.TextBox tbDatum;
 		private System.Windows.Forms.Button btDatum;
 		private System.Windows.Forms.GroupBox groupBox1;
 		private System.Windows.Forms.StatusBar statusBar;
 		private System.Windows.Forms.ColorDialog colorDialog1;
 		private System.Windows.Forms.MenuItem menuItem7;
-		private System.Windows.Forms.MenuItem menuItem8;
-		private System.Windows.Forms.MenuItem menuItem9;
-		private System.Windows.Forms.MenuItem menuItem10;
+		private System.Windows.Forms.MenuItem menuFarbe1;
+		private System.Windows.Forms.MenuItem menuFarbe2;
+		private System.Windows.Forms.MenuItem menuFarbe3;
 		private System.Windows.Forms.MenuItem menuItem6;
-		private System.Windows.Forms.MenuItem menuItem11;
-		private System.Windows.Forms.MenuItem menuItem12;
-		private System.Windows.Forms.MenuItem menuItem13;
-		private System.Windows.Forms.MenuItem menuItem14;
+		private System.Windows.Forms.MenuItem menuInitialisierung;
+		private System.Windows.Forms.MenuItem menuGespielteZuruecksetzen;
+		private System.Windows.Forms.MenuItem menuWuenscheZuruecksetzen;
+		private System.Windows.Forms.MenuItem menuInitialisierungFreigeben;
 		private System.Windows.Forms.Button btWish;
 		private System.Windows.Forms.GroupBox groupBox2;
 		private System.Windows.Forms.Label label2;
@@ -93,7 +93,7 @@ namespace Scrolly
 			this.panel1 = new System.Windows.Forms.Panel();
 			this.btDatum = new System.Windows.Forms.Button();
 			this.tbDatum = new System.Windows.Forms.TextBox();
-			this.button1 = new System.Windows.Forms.Button();
+			this.btSuchen = new System.Windows.Forms.Button();
 			this.labelSeletecd = new System.Windows.Forms.Label();
 			this.oBtnCommit = new System.Windows.Forms.Button();
 			this.oTbText = new System.Windows.Forms.TextBox();
@@ -101,21 +101,21 @@ namespace Scrolly
 			this.btWish = new System.Windows.Forms.Button();
 			this.mainMenu1 = new System.Windows.Forms.MainMenu();
 			this.menuItem1 = new System.Windows.Forms.MenuItem();
-			this.menuItem2 = new System.Windows.Forms.MenuItem();
+			this.menuBeenden = new System.Windows.Forms.MenuItem();
 			this.menuItem3 = new System.Windows.Forms.MenuItem();
 			this.menuVollbild = new System.Windows.Forms.MenuItem();
 			this.menuNormalBild = new System.Windows.Forms.MenuItem();
 			this.menuItem4 = new System.Windows.Forms.MenuItem();
-			this.menuItem5 = new System.Windows.Forms.MenuItem();
+			this.menuDatum = new System.Windows.Forms.MenuItem();
 			this.menuItem7 = new System.Windows.Forms.MenuItem();
-			this.menuItem8 = new System.Windows.Forms.MenuItem();
-			this.menuItem9 = new System.Windows.Forms.MenuItem();
-			this.menuItem10 = new System.Windows.Forms.MenuItem();
+			this.menuFarbe1 = new System.Windows.Forms.MenuItem();
+			this.menuFarbe2 = new System.Windows.Forms.MenuItem();
+			this.menuFarbe3 = new System.Windows.Forms.MenuItem();
 			this.menuItem6 = new System.Windows.Forms.MenuItem();
-			this.menuItem14 = new System.Windows.Forms.MenuItem();
-			this.menuItem11 = new System.Windows.Forms.MenuItem();
-			this.menuItem12 = new System.Windows.Forms.MenuItem();
-			this.menuItem13 = new System.Windows.Forms.MenuItem();
+			this.menuInitialisierungFreigeben = new System.Windows.Forms.MenuItem();
+			this.menuInitialisierung = new System.Windows.Forms.MenuItem();
+			this.menuGespielteZuruecksetzen = new System.Windows.Forms.MenuItem();
+			this.menuWuenscheZuruecksetzen = new System.Windows.Forms.MenuItem();
 			this.resultView = new System.Windows.Forms.ListView();
 			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
 			this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
@@ -140,7 +140,7 @@ namespace Scrolly
 			// 
 			this.panel1.Controls.Add(this.btDatum);
 			this.panel1.Controls.Add(this.tbDatum);
-			this.panel1.Controls.Add(this.button1);
+			this.panel1.Controls.Add(this.btSuchen);
 			this.panel1.Controls.Add(this.labelSeletecd);
 			this.panel1.Controls.Add(this.oBtnCommit);
 			this.panel1.Controls.Add(this.oTbText);
@@ -167,13 +167,13 @@ namespace Scrolly
 			this.tbDatum.TabIndex = 6;
 			this.tbDatum.Text = "Datum";
 			// 
-			// button1
+			// btSuchen
 			// 
-			this.button1.Location = new System.Drawing.Point(328, 16);
-			this.button1.Name = "button1";
-			this.button1.TabIndex = 5;
-			this.button1.Text = "S&uchen";
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.btSuchen.Location = new System.Drawing.Point(328, 16);
+			this.btSuchen.Name = "btSuchen";
+			this.btSuchen.TabIndex = 5;
+			this.btSuchen.Text = "S&uchen";
+			this.btSuchen.Click += new System.EventHandler(this.btSuchen_Click);
 			// 
 			// labelSeletecd
 			// 
@@ -231,20 +231,20 @@ namespace Scrolly
 																					  this.menuItem1,
 																					  this.menuItem3,
 																					  this.menuItem4,
-																					  this.menuItem11});
+																					  this.menuInitialisierung});
 			// 
 			// menuItem1
 			// 
 			this.menuItem1.Index = 0;
 			this.menuItem1.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																					  this.menuItem2});
+																					  this.menuBeenden});
 			this.menuItem1.Text = "&Datei";
 			// 
-			// menuItem2
+			// menuBeenden
 			// 
-			this.menuItem2.Index = 0;
-			this.menuItem2.Text = "&Beenden";
-			this.menuItem2.Click += new System.EventHandler(this.menuItem2_Click);
+			this.menuBeenden.Index = 0;
+			this.menuBeenden.Text = "&Beenden";
+			this.menuBeenden.Click += new System.EventHandler(this.menuBeenden_Click);
 			// 
 			// menuItem3
 			// 
@@ -271,75 +271,75 @@ namespace Scrolly
 			// 
 			this.menuItem4.Index = 2;
 			this.menuItem4.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																					  this.menuItem5,
+																					  this.menuDatum,
 																					  this.menuItem7,
-																					  this.menuItem8,
-																					  this.menuItem9,
-																					  this.menuItem10,
+																					  this.menuFarbe1,
+																					  this.menuFarbe2,
+																					  this.menuFarbe3,
 																					  this.menuItem6,
-																					  this.menuItem14});
+																					  this.menuInitialisierungFreigeben});
 			this.menuItem4.Text = "&Einstellungen";
 			// 
-			// menuItem5
+			// menuDatum
 			// 
-			this.menuItem5.Index = 0;
-			this.menuItem5.Text = "Datum festlegen";
-			this.menuItem5.Click += new System.EventHandler(this.menuItem5_Click);
+			this.menuDatum.Index = 0;
+			this.menuDatum.Text = "Datum festlegen";
+			this.menuDatum.Click += new System.EventHandler(this.menuDatum_Click);
 			// 
 			// menuItem7
 			// 
 			this.menuItem7.Index = 1;
 			this.menuItem7.Text = "-";
 			// 
-			// menuItem8
+			// menuFarbe1
 			// 
-			this.menuItem8.Index = 2;
-			this.menuItem8.Text = "Farbe Laufschrift 1";
-			this.menuItem8.Click += new System.EventHandler(this.menuItem8_Click);
+			this.menuFarbe1.Index = 2;
+			this.menuFarbe1.Text = "Farbe Laufschrift 1";
+			this.menuFarbe1.Click += new System.EventHandler(this.menuFarbe1_Click);
 			// 
-			// menuItem9
+			// menuFarbe2
 			// 
-			this.menuItem9.Index = 3;
-			this.menuItem9.Text = "Farbe Laufschrift 2";
-			this.menuItem9.Click += new System.EventHandler(this.menuItem9_Click);
+			this.menuFarbe2.Index = 3;
+			this.menuFarbe2.Text = "Farbe Laufschrift 2";
+			this.menuFarbe2.Click += new System.EventHandler(this.menuFarbe2_Click);
 			// 
-			// menuItem10
+			// menuFarbe3
 			// 
-			this.menuItem10.Index = 4;
-			this.menuItem10.Text = "Farbe Laufschrift 3";
-			this.menuItem10.Click += new System.EventHandler(this.menuItem10_Click);
+			this.menuFarbe3.Index = 4;
+			this.menuFarbe3.Text = "Farbe Laufschrift 3";
+			this.menuFarbe3.Click += new System.EventHandler(this.menuFarbe3_Click);
 			// 
 			// menuItem6
 			// 
 			this.menuItem6.Index = 5;
 			this.menuItem6.Text = "-";
 			// 
-			// menuItem14
+			// menuInitialisierungFreigeben
 			// 
-			this.menuItem14.Index = 6;
-			this.menuItem14.Text = "Initialisierung freigeben";
-			this.menuItem14.Click += new System.EventHandler(this.menuItem14_Click);
+			this.menuInitialisierungFreigeben.Index = 6;
+			this.menuInitialisierungFreigeben.Text = "Initialisierung freigeben";
+			this.menuInitialisierungFreigeben.Click += new System.EventHandler(this.menuInitialisierungFreigeben_Click);
 			// 
-			// menuItem11
+			// menuInitialisierung
 			// 
-			this.menuItem11.Enabled = false;
-			this.menuItem11.Index = 3;
-			this.menuItem11.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
-																					   this.menuItem12,
-																					   this.menuItem13});
-			this.menuItem11.Text = "Initialisierung";
+			this.menuInitialisierung.Enabled = false;
+			this.menuInitialisierung.Index = 3;
+			this.menuInitialisierung.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
+																					   this.menuGespielteZuruecksetzen,
+																					   this.menuWuenscheZuruecksetzen});
+			this.menuInitialisierung.Text = "Initialisierung";
 			// 
-			// menuItem12
+			// menuGespielteZuruecksetzen
 			// 
-			this.menuItem12.Index = 0;
-			this.menuItem12.Text = "Gespielte Lieder zurücksetzen";
-			this.menuItem12.Click += new System.EventHandler(this.menuItem12_Click);
+			this.menuGespielteZuruecksetzen.Index = 0;
+			this.menuGespielteZuruecksetzen.Text = "Gespielte Lieder zurücksetzen";
+			this.menuGespielteZuruecksetzen.Click += new System.EventHandler(this.menuGespielteZuruecksetzen_Click);
 			// 
-			// menuItem13
+			// menuWuenscheZuruecksetzen
 			// 
-			this.menuItem13.Index = 1;
-			this.menuItem13.Text = "Wünsche zurücksetzen";
-			this.menuItem13.Click += new System.EventHandler(this.menuItem13_Click);
+			this.menuWuenscheZuruecksetzen.Index = 1;
+			this.menuWuenscheZuruecksetzen.Text = "Wünsche zurücksetzen";
+			this.menuWuenscheZuruecksetzen.Click += new System.EventHandler(this.menuWuenscheZuruecksetzen_Click);
 			// 
 			// resultView
 			// 
@@ -530,7 +530,7 @@ namespace Scrolly
 			menuVollbild.Checked = false;
 		}
 
-		private void menuItem2_Click(object sender, System.EventArgs e)
+		private void menuBeenden_Click(object sender, System.EventArgs e)
 		{
 			this.Close();
 		}
@@ -639,7 +639,7 @@ namespace Scrolly
 			statusBar.Text = resultView.Items.Count + " Einträge gefunden";
 		}
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btSuchen_Click(object sender, System.EventArgs e)
 		{
 			search();
 		}
@@ -735,7 +735,7 @@ namespace Scrolly
 			w_MySqlConnection.Close();
 		}
 
-		private void menuItem5_Click(object sender, System.EventArgs e)
+		private void menuDatum_Click(object sender, System.EventArgs e)
 		{
 			tbDatum.Visible = true;
 			btDatum.Visible = true;
@@ -765,7 +765,7 @@ namespace Scrolly
 			m_oScrollWnd.ScrollText = "";
 		}
 
-		private void menuItem8_Click(object sender, System.EventArgs e)
+		private void menuFarbe1_Click(object sender, System.EventArgs e)
 		{
 			// Indexes 0, 1 and 2 pick the three colour settings of the scrolling display. A
 			// cancelled dialog leaves the colour unchanged.
@@ -773,13 +773,13 @@ namespace Scrolly
 				m_oScrollWnd.setColor(0, colorDialog1.Color);
 		}
 
-		private void menuItem9_Click(object sender, System.EventArgs e)
+		private void menuFarbe2_Click(object sender, System.EventArgs e)
 		{
 			if (colorDialog1.ShowDialog() == DialogResult.OK)
 				m_oScrollWnd.setColor(1, colorDialog1.Color);		
 		}
 
-		private void menuItem10_Click(object sender, System.EventArgs e)
+		private void menuFarbe3_Click(object sender, System.EventArgs e)
 		{
 			if (colorDialog1.ShowDialog() == DialogResult.OK)
 				m_oScrollWnd.setColor(2, colorDialog1.Color);	
@@ -789,21 +789,21 @@ namespace Scrolly
 		/// This entry switches the "Initialisierung" menu on and off, so both bulk resets stay out
 		/// of reach until it is checked on purpose.
 		/// </summary>
-		private void menuItem14_Click(object sender, System.EventArgs e)
+		private void menuInitialisierungFreigeben_Click(object sender, System.EventArgs e)
 		{
-			if (menuItem14.Checked == false)
+			if (menuInitialisierungFreigeben.Checked == false)
 			{
-				menuItem11.Enabled = true;
-				menuItem14.Checked = true;
+				menuInitialisierung.Enabled = true;
+				menuInitialisierungFreigeben.Checked = true;
 			}
 			else 
 			{
-				menuItem11.Enabled = false;
-				menuItem14.Checked = false;
+				menuInitialisierung.Enabled = false;
+				menuInitialisierungFreigeben.Checked = false;
 			}
 		}
 
-		private void menuItem12_Click(object sender, System.EventArgs e)
+		private void menuGespielteZuruecksetzen_Click(object sender, System.EventArgs e)
 		{
 			MySqlConnection w_MySqlConnection;
 
@@ -837,7 +837,7 @@ namespace Scrolly
 			statusBar.Text = "Alle gespielten Lieder wurden demarkiert.";
 		}
 
-		private void menuItem13_Click(object sender, System.EventArgs e)
+		private void menuWuenscheZuruecksetzen_Click(object sender, System.EventArgs e)
 		{
 			MySqlConnection w_MySqlConnection;
 

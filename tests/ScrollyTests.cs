@@ -79,7 +79,7 @@ namespace Scrolly.Tests
 		void Search(string text)
 		{
 			Find<TextBox>("oTbText").Text = text;
-			Find<Button>("button1").PerformClick();
+			Find<Button>("btSuchen").PerformClick();
 		}
 
 		ListViewItem Row(string titel)
@@ -242,7 +242,7 @@ namespace Scrolly.Tests
 		public void DatumFestlegen_ShowsTodaysDateBoxAndDatumSetzenHidesIt()
 		{
 			Assert.False(Find<TextBox>("tbDatum").Visible);
-			Menu("menuItem5");
+			Menu("menuDatum");
 			Assert.True(Find<TextBox>("tbDatum").Visible);
 			Assert.True(Find<Button>("btDatum").Visible);
 			Assert.Equal(DateTime.Now.ToString("d.M.yyyy"), Find<TextBox>("tbDatum").Text);
@@ -255,11 +255,11 @@ namespace Scrolly.Tests
 		[Fact]
 		public void InitialisierungFreigeben_SwitchesTheInitialisierungMenu()
 		{
-			MenuItem init = (MenuItem)Field(main, "menuItem11");
+			MenuItem init = (MenuItem)Field(main, "menuInitialisierung");
 			Assert.False(init.Enabled);
-			Menu("menuItem14");
+			Menu("menuInitialisierungFreigeben");
 			Assert.True(init.Enabled);
-			Menu("menuItem14");
+			Menu("menuInitialisierungFreigeben");
 			Assert.False(init.Enabled);
 		}
 
@@ -267,8 +267,8 @@ namespace Scrolly.Tests
 		public void GespielteLiederZuruecksetzen_ClearsEveryPlayedMark()
 		{
 			Song(tag, "Gespielt", 1, 1);
-			Menu("menuItem14");
-			Menu("menuItem12");
+			Menu("menuInitialisierungFreigeben");
+			Menu("menuGespielteZuruecksetzen");
 
 			Assert.Equal(0L, Sql("SELECT COUNT(*) FROM daten WHERE played = 1"));
 			Assert.Equal(1, Sql("SELECT wished FROM daten WHERE interpret = @0", tag));
@@ -282,8 +282,8 @@ namespace Scrolly.Tests
 			Search(tag);
 			Select("Gewuenscht");
 			Find<Button>("btWish").PerformClick();
-			Menu("menuItem14");
-			Menu("menuItem13");
+			Menu("menuInitialisierungFreigeben");
+			Menu("menuWuenscheZuruecksetzen");
 
 			Assert.Equal(0L, Sql("SELECT COUNT(*) FROM daten WHERE wished = 1"));
 			Assert.Equal("0000-00-00 00:00:00", Sql("SELECT CAST(timewished AS CHAR) FROM daten WHERE interpret = @0", tag));
@@ -294,7 +294,7 @@ namespace Scrolly.Tests
 		[Fact]
 		public void Beenden_ClosesTheProgram()
 		{
-			Menu("menuItem2");
+			Menu("menuBeenden");
 			Assert.True(main.IsDisposed);
 		}
 
