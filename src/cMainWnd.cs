@@ -27,7 +27,7 @@ namespace Scrolly
 		private System.Windows.Forms.ColumnHeader columnHeader3;
 		private System.Windows.Forms.ColumnHeader columnHeader4;
 		private System.Windows.Forms.Button btSuchen;
-		private System.Windows.Forms.Label labelSeletecd;
+		private System.Windows.Forms.Label labelSelected;
 		private System.Windows.Forms.Panel panel2;
 		private System.Windows.Forms.MenuItem menuItem4;
 		private System.Windows.Forms.MenuItem menuDatum;
@@ -94,7 +94,7 @@ namespace Scrolly
 			this.btDatum = new System.Windows.Forms.Button();
 			this.tbDatum = new System.Windows.Forms.TextBox();
 			this.btSuchen = new System.Windows.Forms.Button();
-			this.labelSeletecd = new System.Windows.Forms.Label();
+			this.labelSelected = new System.Windows.Forms.Label();
 			this.oBtnCommit = new System.Windows.Forms.Button();
 			this.oTbText = new System.Windows.Forms.TextBox();
 			this.groupBox1 = new System.Windows.Forms.GroupBox();
@@ -141,7 +141,7 @@ namespace Scrolly
 			this.panel1.Controls.Add(this.btDatum);
 			this.panel1.Controls.Add(this.tbDatum);
 			this.panel1.Controls.Add(this.btSuchen);
-			this.panel1.Controls.Add(this.labelSeletecd);
+			this.panel1.Controls.Add(this.labelSelected);
 			this.panel1.Controls.Add(this.oBtnCommit);
 			this.panel1.Controls.Add(this.oTbText);
 			this.panel1.Controls.Add(this.groupBox1);
@@ -175,15 +175,15 @@ namespace Scrolly
 			this.btSuchen.Text = "S&uchen";
 			this.btSuchen.Click += new System.EventHandler(this.btSuchen_Click);
 			// 
-			// labelSeletecd
+			// labelSelected
 			// 
-			this.labelSeletecd.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-			this.labelSeletecd.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-			this.labelSeletecd.ForeColor = System.Drawing.Color.Blue;
-			this.labelSeletecd.Location = new System.Drawing.Point(8, 48);
-			this.labelSeletecd.Name = "labelSeletecd";
-			this.labelSeletecd.Size = new System.Drawing.Size(704, 23);
-			this.labelSeletecd.TabIndex = 4;
+			this.labelSelected.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+			this.labelSelected.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+			this.labelSelected.ForeColor = System.Drawing.Color.Blue;
+			this.labelSelected.Location = new System.Drawing.Point(8, 48);
+			this.labelSelected.Name = "labelSelected";
+			this.labelSelected.Size = new System.Drawing.Size(704, 23);
+			this.labelSelected.TabIndex = 4;
 			// 
 			// oBtnCommit
 			// 
@@ -493,7 +493,7 @@ namespace Scrolly
 			// The label text goes to the display before the selection is checked, so whatever the
 			// label holds is shown even with no row selected. Clearing the label afterwards means
 			// a second press sends an empty text.
-			m_oScrollWnd.ScrollText = labelSeletecd.Text;
+			m_oScrollWnd.ScrollText = labelSelected.Text;
 			if (resultView.SelectedIndices.Count != 0)
 			{
 				ListViewItem lvi = resultView.Items[resultView.SelectedIndices[0]]; 
@@ -504,7 +504,7 @@ namespace Scrolly
 				// next search reads from the database.
 				lvi.ForeColor = Color.Red;
 			}
-			labelSeletecd.Text = "";
+			labelSelected.Text = "";
 		}
 
 
@@ -649,7 +649,7 @@ namespace Scrolly
 			if (resultView.SelectedIndices.Count != 0)
 			{
 				ListViewItem lvi = resultView.Items[resultView.SelectedIndices[0]]; 
-				labelSeletecd.Text = lvi.SubItems[1].Text + " - " +  lvi.SubItems[2].Text;
+				labelSelected.Text = lvi.SubItems[1].Text + " - " +  lvi.SubItems[2].Text;
 			}
 		}
 
@@ -878,7 +878,7 @@ namespace Scrolly
 				addToWishlist(lvi.SubItems[1].Text, lvi.SubItems[2].Text);
 				lvi.ForeColor = Color.Blue;
 			}
-			labelSeletecd.Text = "";
+			labelSelected.Text = "";
 		}
 
 		private void addToWishlist(string sInterpret, string sTitel)

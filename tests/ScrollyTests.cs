@@ -158,7 +158,7 @@ namespace Scrolly.Tests
 			Search(tag);
 			Select("Lied");
 
-			Assert.Equal(tag + " - Lied", Find<Label>("labelSeletecd").Text);
+			Assert.Equal(tag + " - Lied", Find<Label>("labelSelected").Text);
 		}
 
 		[Fact]
@@ -175,7 +175,7 @@ namespace Scrolly.Tests
 			Find<Button>("oBtnCommit").PerformClick();
 
 			Assert.Equal(new[] { tag + " - Zweites", tag + " - Erstes", "" }, LineTexts);
-			Assert.Equal("", Find<Label>("labelSeletecd").Text);
+			Assert.Equal("", Find<Label>("labelSelected").Text);
 			Assert.Equal(Color.Red, Row("Erstes").ForeColor);
 			Assert.Equal(1L, Sql("SELECT COUNT(*) FROM playlist WHERE titel = @0 AND timeplayed > NOW() - INTERVAL 1 MINUTE", tag + " - Erstes"));
 			Assert.Equal(1, Sql("SELECT played FROM daten WHERE interpret = @0 AND titel = 'Erstes'", tag));
