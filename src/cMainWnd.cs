@@ -563,7 +563,7 @@ namespace Scrolly
 				string sSearchText = oTbText.Text;
 				string [] sSplitedSearchStrings;
 				string sWhereString;
-				int i, iCount;
+				int i;
 
 				w_MySqlConnection = new MySqlConnection();
 				w_MySqlConnection.ConnectionString = "Database=cds;Data Source=localhost;User Id=root;Password=YOUR_PASSWORD";
@@ -603,8 +603,7 @@ namespace Scrolly
 						w_DataRow = w_oDataSet.Tables[0].Rows[i];
 							// The "#" column counts from 1, in the order the rows came back, not
 							// by a database key.
-							iCount = i + 1;
-							lvi = new ListViewItem(iCount.ToString());
+							lvi = new ListViewItem((i + 1).ToString());
 							// The columns are read by position in the SELECT list: 0 interpret, 1
 							// titel, 2 album, 3 played, 4 wished. Reordering the SELECT shifts all
 							// of these.
@@ -712,8 +711,7 @@ namespace Scrolly
 
 			MySqlDataAdapter w_MySqlDataAdapter;
 
-			DateTime oNow = new DateTime();
-			oNow = DateTime.Now;
+			DateTime oNow = DateTime.Now;
 
 			string sQueryString = "INSERT INTO playlist (titel, datum, uhrzeit) VALUES(@titel, @datum, @uhrzeit);";
 			
@@ -754,8 +752,7 @@ namespace Scrolly
 			tbDatum.Visible = false;
 			btDatum.Visible = false;
 
-			DateTime oNow = new DateTime();
-			oNow = DateTime.Now;
+			DateTime oNow = DateTime.Now;
 
 			// Day, month and year are joined with dots and no leading zeros. The text box keeps
 			// this string and can be edited by hand later.
